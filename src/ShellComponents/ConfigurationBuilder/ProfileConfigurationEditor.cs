@@ -7,6 +7,7 @@ using JetBrains.DotTrace.Ide.Core.Common.Interfaces;
 using JetBrains.DotTrace.Ide.Core.Common.ShellComponents.Profiling;
 using JetBrains.dotTrace.Home.GUI.WPF.Assembler.Scoping;
 using JetBrains.Lifetimes;
+using JetBrains.Profiler.Configuration;
 
 namespace JetBrains.dotTrace.VS.Product.ShellComponents.ConfigurationBuilder
 {
@@ -32,6 +33,14 @@ namespace JetBrains.dotTrace.VS.Product.ShellComponents.ConfigurationBuilder
       // dependencies.
       this.myShell = shell ?? throw new ArgumentNullException(nameof (shell));
       this.myDialogController = dialogController ?? throw new ArgumentNullException(nameof (dialogController));
+    }
+
+    /// <summary>
+    /// Opens the configuration dialog on the configuration; true when the user confirmed it.
+    /// </summary>
+    public bool Edit(ProfileConfiguration configuration, string title)
+    {
+      return this.myDialogController.ShowDialog(this.myLifetime, title, configuration);
     }
   }
 }
