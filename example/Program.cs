@@ -36,7 +36,7 @@ public static class Program
     if (rest.Count == 0)
     {
       Console.WriteLine("usage: Example.exe [--program P] [--args A] [--workdir D] [--skip-build] [--internal] [--project OUT] [--snapshot FILE]...\n" +
-                        "  menus | action ACTION_ID | provider PROVIDER_ID | options | component TYPE_NAME | package [SUBPLATFORM]...");
+                        "  COMMAND...: menus | action ACTION_ID | provider PROVIDER_ID | options | component TYPE_NAME | package [SUBPLATFORM]...");
       return 2;
     }
 
@@ -49,6 +49,19 @@ public static class Program
     }
     host.OpenSolution("Solution");
 
+    var code = 0;
+    while (rest.Count > 0 && code != 2)
+    {
+      var command = rest[0];
+      var count = command == "package" ? rest.Count : command == "menus" || command == "options" ? 1 : 2;
+      code = Math.Max(code, Run(host, options, plugin, rest.Take(count).ToList()));
+      rest.RemoveRange(0, Math.Min(count, rest.Count));
+    }
+    return code;
+  }
+
+  private static int Run(Host host, HostOptions options, Assembly plugin, System.Collections.Generic.List<string> rest)
+  {
     switch (rest[0])
     {
       case "menus":

@@ -120,34 +120,27 @@ namespace JetBrains.Profiler.ProfilingSessions.Sessions
 
   /// <summary>The sessions started; one runs until its process exits.</summary>
   [ShellComponent]
-  public class SessionsCollection : ISessionsCollection, ICanStartProfiling
+  public class SessionsCollection : ISessionsCollection, ICanStartProfiling, IDataProvider<bool>
   {
     private readonly List<Process> myProcesses = new List<Process>();
-    private readonly DataController<bool> myHasSession = new DataController<bool>();
 
-    public IDataProvider<bool> HasProfilingSession => myHasSession;
+    public IDataProvider<bool> HasProfilingSession => this;
     public int Count { get; private set; }
 
     public void Add(Process process)
     {
       Count++;
-      if (process == null) return;
-      lock (myProcesses) myProcesses.Add(process);
-      process.EnableRaisingEvents = true;
-      process.Exited += (s, e) => Update();
-      Update();
+      if (process != null) myProcesses.Add(process);
     }
 
-    private void Update()
+    public bool GetValue() => myProcesses.Any(p => !p.HasExited);
+
+    public void Subscribe(Lifetime lifetime, Action<bool> handler, bool fireCurrent = true)
     {
-      lock (myProcesses) myHasSession.Value = myProcesses.Any(p => !p.HasExited);
+      if (fireCurrent) handler(GetValue());
     }
 
-    public bool CanStart()
-    {
-      Update();
-      return !myHasSession.Value;
-    }
+    public bool CanStart() => !GetValue();
   }
 }
 

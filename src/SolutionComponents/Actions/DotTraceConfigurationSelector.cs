@@ -97,6 +97,8 @@ namespace JetBrains.dotTrace.VS.Product.SolutionComponents.Actions
 					break;
 				case ProfilingConfigurationKey.WallTime:
 				case ProfilingConfigurationKey.Sampling:
+				case ProfilingConfigurationKey.Tracing:
+				case ProfilingConfigurationKey.LineByLine:
 				case ProfilingConfigurationKey.TracingAPI:
 					SetPerformanceConfiguration(config, activeType);
 					break;
@@ -128,8 +130,12 @@ namespace JetBrains.dotTrace.VS.Product.SolutionComponents.Actions
 				case ProfilingConfigurationKey.Sampling:
 					settings.MeasureType = MeasureType.Sampling;
 					break;
+				case ProfilingConfigurationKey.Tracing:
 				case ProfilingConfigurationKey.TracingAPI:
 					settings.MeasureType = MeasureType.Tracing;
+					break;
+				case ProfilingConfigurationKey.LineByLine:
+					settings.MeasureType = MeasureType.LineByLine;
 					break;
 				default:
 					throw new ArgumentOutOfRangeException("activeType", activeType, null);
@@ -171,7 +177,9 @@ namespace JetBrains.dotTrace.VS.Product.SolutionComponents.Actions
 					case MeasureType.Sampling:
 						return ProfilingConfigurationKey.Sampling;
 					case MeasureType.Tracing:
-						return ProfilingConfigurationKey.TracingAPI;
+						return ProfilingConfigurationKey.Tracing;
+					case MeasureType.LineByLine:
+						return ProfilingConfigurationKey.LineByLine;
 					default:
 						throw new ArgumentOutOfRangeException();
 				}
