@@ -8,6 +8,7 @@ using JetBrains.Application.BuildScript.Solution;
 using JetBrains.Application.UI.Options;
 using JetBrains.dotTrace.VS;
 using JetBrains.dotTrace.VS.BuildScript;
+using JetBrains.DotTrace.Ide.Core.Common.Options;
 using JetBrains.Profiler.VsIntegration;
 using JetBrains.Util;
 using StandIn;
@@ -76,14 +77,15 @@ public static class Program
         provider.Execute(new HostProject(options.ProjectOutput));
         return 0;
       case "options":
-        foreach (var page in plugin.GetTypes().Where(t => t.GetCustomAttribute<OptionsPageAttribute>() != null))
+        foreach (var page in host.Types.Where(t => t.GetCustomAttribute<OptionsPageAttribute>() != null))
         {
           var attribute = page.GetCustomAttribute<OptionsPageAttribute>();
           Console.WriteLine("[options page] " + attribute.Name + " (parent " + (attribute.ParentId ?? "none") + "): " + host.Shell.Create(page).GetType().Name);
         }
+        Console.WriteLine("[general options] " + host.Shell.Resolve(typeof(DotTraceIdeSpecificGeneralOptions), false).GetType().Name);
         return 0;
       case "component":
-        var type = plugin.GetTypes().Concat(typeof(Host).Assembly.GetTypes()).First(t => t.Name == rest[1]);
+        var type = host.Types.First(t => t.Name == rest[1]);
         var component = host.Solution.Resolve(type, false);
         foreach (var property in type.GetProperties())
         {

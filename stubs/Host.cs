@@ -171,6 +171,8 @@ namespace StandIn
     }
 
     public HostOptions Options { get; }
+    /// <summary>The types of the plug-in and the stand-ins that load here.</summary>
+    public IReadOnlyList<Type> Types => myTypes;
     public ComponentContainer Shell { get; private set; }
     public ComponentContainer Solution { get; private set; }
     public ActionManager Actions { get; private set; }
