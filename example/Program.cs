@@ -87,6 +87,7 @@ public static class Program
       case "component":
         var type = host.Types.First(t => t.Name == rest[1]);
         var component = host.Solution.Resolve(type, false);
+        Console.WriteLine("[component] " + type.Name + ": " + component.GetType().FullName);
         foreach (var property in type.GetProperties())
         {
           var value = property.GetValue(component);

@@ -230,7 +230,8 @@ namespace JetBrains.Util
   /// <summary>The host's message boxes: caption and text are printed on the console.</summary>
   public static class MessageBox
   {
-    public static void ShowInfo(string text, string caption = "") => Show("Info", caption, text);
+    public static void ShowInfo(string text) => Show("Info", "", text);
+    public static void ShowInfo(string caption, string text) => Show("Info", caption, text);
     public static void ShowError(string text, string caption = "") => Show("Error", caption, text);
 
     private static void Show(string kind, string caption, string text) =>

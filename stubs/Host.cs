@@ -281,7 +281,12 @@ namespace StandIn
     /// <summary>Runs an action as a menu click does: Update first, Execute only when available.</summary>
     public bool RunAction(string actionId)
     {
-      var def = Actions.GetActionDefById(actionId) ?? throw new ArgumentException("No action " + actionId);
+      var def = Actions.GetActionDefById(actionId);
+      if (def == null)
+      {
+        Console.WriteLine("[host] no action " + actionId + " is offered");
+        return false;
+      }
       var evaluated = Actions.Evaluate(def, CreateDataContext());
       if (!evaluated.IsAvailable)
       {

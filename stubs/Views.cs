@@ -227,6 +227,22 @@ namespace JetBrains.dotTraceInstant.ViewModel.Interface
     void Create(FrameworkElement owner, Type actionGroupType, Action<UIElement> add);
   }
 
+  /// <summary>Builds a tool bar with a button per item of the action group.</summary>
+  [ShellComponent]
+  public class ActionBarCreator : IActionBarCreator
+  {
+    private readonly StandIn.ActionManager myActions;
+    public ActionBarCreator(StandIn.ActionManager actions) { myActions = actions; }
+
+    public void Create(FrameworkElement owner, Type actionGroupType, Action<UIElement> add)
+    {
+      var bar = new ToolBar();
+      foreach (var item in myActions.Items(myActions.GetActionDefByType(actionGroupType)))
+        bar.Items.Add(item is JetBrains.Application.UI.Actions.ActionManager.ActionDef def ? new Button { Content = def.Text } : (object) new System.Windows.Controls.Separator());
+      add(bar);
+    }
+  }
+
   public interface ISnapshotListVM
   {
     IList SelectedItems { get; set; }
@@ -333,6 +349,13 @@ namespace JetBrains.DotTrace.DataStructures.Navigation
   public interface INavigateToCode
   {
     void NavigateToSingleMatchSilently(FunctionUIDm function);
+  }
+
+  /// <summary>The IDE's navigation to a function's source; here it prints the function.</summary>
+  [SnapshotComponent]
+  public class NavigateToCode : INavigateToCode
+  {
+    public void NavigateToSingleMatchSilently(FunctionUIDm function) => Console.WriteLine("[source] function " + function.Id);
   }
 }
 

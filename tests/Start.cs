@@ -45,11 +45,12 @@ public static class Start
 
   public static (T Result, string Output) Capture<T>(string input, Func<T> run)
   {
-    var (oldOut, oldIn) = (Console.Out, Console.In);
+    var (oldOut, oldError, oldIn) = (Console.Out, Console.Error, Console.In);
     var output = new StringWriter();
     Console.SetOut(output);
+    Console.SetError(output);
     Console.SetIn(new StringReader(input ?? ""));
     try { return (run(), output.ToString()); }
-    finally { Console.SetOut(oldOut); Console.SetIn(oldIn); }
+    finally { Console.SetOut(oldOut); Console.SetError(oldError); Console.SetIn(oldIn); }
   }
 }
