@@ -120,16 +120,23 @@ public class SnapshotTests
     Assert.Null(host.ActiveSnapshot);
   }
 
-  [Fact]
-  public void SaveTemporarySnapshot()
+  /// <summary>A host whose selected snapshot lies in the temporary snapshots folder; opened when asked.</summary>
+  private static Host Temporary(string name, bool open)
   {
     var temporary = Path.Combine(Start.Work, "temporary");
     Directory.CreateDirectory(temporary);
     Environment.SetEnvironmentVariable("STANDIN_TEMP_SNAPSHOTS", temporary);
-    var file = Path.Combine(temporary, "temp.dtt");
-    File.WriteAllText(file, "timeline");
+    File.WriteAllText(Path.Combine(temporary, name), "timeline");
+    var host = Start.Open(new HostOptions { SelectedSnapshots = { Path.Combine(temporary, name) } });
+    if (open) Start.Capture("", () => host.RunAction("DotInstantOpenInVS"));
+    return host;
+  }
+
+  [Fact]
+  public void SaveTemporarySnapshot()
+  {
     var saved = Path.Combine(Start.Work, "saved.dtt");
-    var host = Start.Open(new HostOptions { SelectedSnapshots = { file } });
+    var host = Temporary("temp.dtt", false);
     var snapshot = host.SelectedSnapshots.Single();
     Assert.True(snapshot.IsTemporary.Value);
     Assert.Contains("DotTraceVSSaveActiveSnapshot is unavailable", Start.Capture("", () => host.RunAction("DotTraceVSSaveActiveSnapshot")).Output);
@@ -145,13 +152,8 @@ public class SnapshotTests
   [Fact]
   public void FailedSaveKeepsSnapshotTemporary()
   {
-    var temporary = Path.Combine(Start.Work, "temporary");
-    Directory.CreateDirectory(temporary);
-    Environment.SetEnvironmentVariable("STANDIN_TEMP_SNAPSHOTS", temporary);
-    var file = Path.Combine(temporary, "temp2.dtt");
-    File.WriteAllText(file, "timeline");
-    var host = Start.Open(new HostOptions { SelectedSnapshots = { file } });
-    Start.Capture("", () => host.RunAction("DotInstantOpenInVS"));
+    var host = Temporary("temp2.dtt", true);
+    var file = host.Options.SelectedSnapshots.Single();
     var output = Start.Capture("/nonexistent/saved.dtt\n", () => host.RunAction("DotTraceVSSaveActiveSnapshot")).Output;
     Assert.Contains("[export] failed", output);
     Assert.True(host.SelectedSnapshots.Single().IsTemporary.Value);
