@@ -23,9 +23,6 @@ namespace JetBrains.Lifetimes
     public bool IsTerminated { get; private set; }
     public Lifetime Lifetime => new Lifetime(this);
 
-    public LifetimeDefinition() { }
-    public LifetimeDefinition(Lifetime parent) { parent.OnTermination(Terminate); }
-
     internal void Add(Action action)
     {
       if (IsTerminated) action();
@@ -61,8 +58,6 @@ namespace JetBrains.Lifetimes
       opening();
       OnTermination(closing);
     }
-
-    public LifetimeDefinition CreateNested() => new LifetimeDefinition(this);
 
     public static T Using<T>(Func<Lifetime, T> func)
     {
@@ -262,7 +257,6 @@ namespace JetBrains.Util
     public string FullPath { get; }
     public string FileAccessPath => FullPath;
     public string Name => System.IO.Path.GetFileName(FullPath);
-    public string NameWithoutExtension => System.IO.Path.GetFileNameWithoutExtension(FullPath);
     public bool IsEmpty => FullPath == "";
 
     public Existence Exists =>

@@ -120,11 +120,7 @@ namespace JetBrains.Application.UI.ToolWindowManagement
     public string Text => GetType().GetCustomAttribute<ToolWindowDescriptorAttribute>()?.Text ?? GetType().Name;
   }
 
-  public class ToolWindowInstance
-  {
-    public ToolWindowInstance(object content) { Content = content; }
-    public object Content { get; }
-  }
+  public class ToolWindowInstance { }
 
   /// <summary>One pane: shown or not, and the factory of its content.</summary>
   public class ToolWindowClass

@@ -125,11 +125,9 @@ namespace JetBrains.Profiler.ProfilingSessions.Sessions
     private readonly List<Process> myProcesses = new List<Process>();
 
     public IDataProvider<bool> HasProfilingSession => this;
-    public int Count { get; private set; }
 
     public void Add(Process process)
     {
-      Count++;
       if (process != null) myProcesses.Add(process);
     }
 

@@ -24,24 +24,14 @@ namespace JetBrains.Rd
     public override string ToString() => Value.ToString();
   }
 
-  /// <summary>Gives the ids of the entities bound under an identified one.</summary>
-  public class Identities
-  {
-    private long myNext = 2;
-    public RdId Next(RdId parent) => parent.Mix("#" + myNext++);
-  }
+  /// <summary>The ids of a protocol's entities.</summary>
+  public class Identities { }
 
   /// <summary>An in-process protocol: there is no other side.</summary>
   public class LocalProtocolStub
   {
-    public LocalProtocolStub(IShellLocks scheduler, Lifetime lifetime)
-    {
-      Scheduler = scheduler;
-      Lifetime = lifetime;
-    }
+    public LocalProtocolStub(IShellLocks scheduler, Lifetime lifetime) { }
 
-    public IShellLocks Scheduler { get; }
-    public Lifetime Lifetime { get; }
     public Identities Identities { get; } = new Identities();
   }
 }
@@ -52,15 +42,13 @@ namespace JetBrains.Rider.Model
 
   public class RdOpenSolution
   {
-    public RdOpenSolution(RdSolutionDescription_Unknown description, bool forceOpenInNewFrame) { Description = description; }
-    public RdSolutionDescription_Unknown Description { get; }
+    public RdOpenSolution(RdSolutionDescription_Unknown description, bool forceOpenInNewFrame) { }
   }
 
   /// <summary>The root model of a solution, holding its extension models.</summary>
   public class Solution
   {
-    public Solution(RdOpenSolution openSolution) { OpenSolution = openSolution; }
-    public RdOpenSolution OpenSolution { get; }
+    public Solution(RdOpenSolution openSolution) { }
     internal DotTraceHost DotTraceHost { get; } = new DotTraceHost();
   }
 
