@@ -36,7 +36,7 @@ namespace JetBrains.Application.UI.Actions
 
   public class ActionPresentation
   {
-    public enum DisplayStyles { Default, ImageOnly, ImageAndText }
+    public enum DisplayStyles { ImageAndText }
     public string Text { get; set; }
     public string Description { get; set; }
     public IconId Image { get; set; }
@@ -140,7 +140,6 @@ namespace JetBrains.Application.UI.Actions.ActionManager
   public class ActionDef
   {
     public string ActionId { get; set; }
-    public int Id { get; set; }
     public string Text { get; set; }
     public Type HandlerType { get; set; }
     public IconId Icon { get; set; }

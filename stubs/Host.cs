@@ -176,7 +176,6 @@ namespace StandIn
     public ComponentContainer Shell { get; private set; }
     public ComponentContainer Solution { get; private set; }
     public ActionManager Actions { get; private set; }
-    public List<string> LeftOut { get; } = new List<string>();
 
     private static IEnumerable<Type> LoadableTypes(Assembly assembly)
     {
@@ -259,7 +258,6 @@ namespace StandIn
                 e is MissingComponentException missing && myNeedWpf.Contains(missing.Type);
       if (wpf) myNeedWpf.AddRange(services.Concat(new[] { type }));
       var reason = wpf ? "needs WPF, which does not run under Mono" : e.Message;
-      LeftOut.Add(type.Name);
       Console.WriteLine("[host] left out " + type.Name + ": " + reason);
     }
 
@@ -335,7 +333,6 @@ namespace StandIn
         myDefs.Add(new ActionDef
         {
           ActionId = action?.ActionId ?? type.Name,
-          Id = action?.Id ?? group.Id,
           Text = action?.Text ?? group.Text,
           Icon = IconId.Of(action?.Icon),
           HandlerType = type,

@@ -118,20 +118,22 @@ namespace JetBrains.Profiler.ProfilingSessions.Sessions
     bool CanStart();
   }
 
-  /// <summary>The sessions started; one runs until its process exits.</summary>
+  /// <summary>The sessions started; one runs until its process exits, one without a process of its own until the IDE ends.</summary>
   [ShellComponent]
   public class SessionsCollection : ISessionsCollection, ICanStartProfiling, IDataProvider<bool>
   {
     private readonly List<Process> myProcesses = new List<Process>();
+    private bool myEveryProcess;
 
     public IDataProvider<bool> HasProfilingSession => this;
 
     public void Add(Process process)
     {
       if (process != null) myProcesses.Add(process);
+      else myEveryProcess = true;
     }
 
-    public bool GetValue() => myProcesses.Any(p => !p.HasExited);
+    public bool GetValue() => myEveryProcess || myProcesses.Any(p => !p.HasExited);
 
     public void Subscribe(Lifetime lifetime, Action<bool> handler, bool fireCurrent = true)
     {
@@ -591,7 +593,7 @@ namespace JetBrains.Application.UI.Controls.FileSystem
 
 namespace JetBrains.Application.License2
 {
-  public enum EvaluationUsageMode { NonCommercial, Commercial }
+  public enum EvaluationUsageMode { NonCommercial }
 
   public abstract class LicensedEntity
   {

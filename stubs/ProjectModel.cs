@@ -56,7 +56,6 @@ namespace JetBrains.ProjectModel.Features.RunConfig
 {
   public interface IRunConfig
   {
-    string Name { get; }
     /// <summary>What the configuration starts; throws when it can't run.</summary>
     ProcessStartInfo CreateStartInfo();
   }
@@ -74,7 +73,6 @@ namespace JetBrains.ProjectModel.Features.RunConfig
     public string Program { get; }
     public string Arguments { get; }
     public string WorkingDirectory { get; }
-    public string Name => Program == "" ? "(no program)" : Path.GetFileName(Program);
 
     public ProcessStartInfo CreateStartInfo()
     {
@@ -128,6 +126,11 @@ namespace JetBrains.ProjectModel.Features.RunConfig
   {
     public void ExecuteRunConfig(IRunConfig config, RunConfigContext context, bool buildBeforeRun)
     {
+      if (config == null)
+      {
+        Console.WriteLine("[run] no run configuration: nothing to start");
+        return;
+      }
       Console.WriteLine(buildBeforeRun ? "[build] building the solution before the run" : "[build] skipped");
       var startInfo = config.CreateStartInfo();
       context.ExecutionProvider.Execute(startInfo, context, config);

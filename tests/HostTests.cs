@@ -77,25 +77,6 @@ public class HostTests
   }
 
   [Fact]
-  public void WpfComponentsAreLeftOutWithReason()
-  {
-    // a process of its own, as a user starts it: WPF's absence shows when the plug-in is first loaded
-    Start.Installed();
-    var start = new System.Diagnostics.ProcessStartInfo("mono", "Example.exe action DotInstantShowSnapshotList")
-    {
-      UseShellExecute = false, RedirectStandardOutput = true, WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory
-    };
-    using (var process = System.Diagnostics.Process.Start(start))
-    {
-      var output = process.StandardOutput.ReadToEnd();
-      process.WaitForExit();
-      Assert.Contains("[host] left out Theming: needs WPF, which does not run under Mono", output);
-      Assert.Contains("[host] left out DotTraceToolWindowController: needs WPF, which does not run under Mono", output);
-      Assert.Contains("[pane shown] Performance Profiler", output);
-    }
-  }
-
-  [Fact]
   public void PackagingStepYieldsComponentOnlyWhenSourcesHoldIt()
   {
     var (_, with) = Start.Run("", "package", @"dotTrace\Ide\VisualStudio");

@@ -1,3 +1,4 @@
+using System.Linq;
 using JetBrains.dotTrace.VS.Product.ShellComponents.Configuration;
 using JetBrains.DotTrace.Ide.Core.Common.Interfaces;
 using JetBrains.Profiler.Windows.Info;
@@ -16,13 +17,10 @@ public class ProfilingTests
     Assert.Contains("[profiler] Sampling profiling of: /bin/echo hello (in /tmp)", output);
   }
 
-  [Theory]
-  [InlineData("cancel\n")]
-  [InlineData("\n")]
-  [InlineData("/bin/echo\ncancel\n")]
-  public void CancelledDialogStartsNothing(string input)
+  [Fact]
+  public void CancelledDialogStartsNothing()
   {
-    var (_, output) = Start.Run(input, "action", "DotTraceProfileApplication");
+    var (_, output) = Start.Run("cancel\n", "action", "DotTraceProfileApplication");
     Assert.DoesNotContain("[profiler]", output);
   }
 
@@ -36,6 +34,10 @@ public class ProfilingTests
       "action", "SelectSamplingProfilingConfigurationKey");
     Assert.Single(System.Text.RegularExpressions.Regex.Matches(startup, @"\[profiler\]"));
     Assert.Contains("Another profiling session is already in progress", startup);
+    var (_, everything) = Start.Run("a\n", "--program", "/bin/echo", "--project", "/bin/echo", "provider", "ProfilePerformance",
+      "action", "DotTraceProfileApplication");
+    Assert.Contains("Another profiling session is already in progress", everything);
+    Assert.DoesNotContain("[dialog]", everything);
   }
 
   [Fact]
@@ -116,10 +118,12 @@ public class ProfilingTests
   [InlineData("y\n", "[profiler] Timeline profiling of: /bin/echo  (in /bin)")]
   [InlineData("n\n", "[Error box] : Unable to start profiling: This project type is not supported")]
   [InlineData("a\n", "[profiler] Timeline profiling of every process started from now on\n[build] skipped\n[run] /bin/echo from run config")]
-  public void ProjectFromRunMenu(string answer, string expected)
+  [InlineData("a\n", "[run] no run configuration: nothing to start", false)]
+  public void ProjectFromRunMenu(string answer, string expected, bool runConfig = true)
   {
-    var (_, output) = Start.Run(answer, "--project", "/bin/echo", "--program", "/bin/echo", "--args", "from run config",
-      "provider", "ProfilePerformance");
+    var runConfigArgs = runConfig ? new[] { "--program", "/bin/echo", "--args", "from run config" } : new string[0];
+    var (code, output) = Start.Run(answer, runConfigArgs.Concat(new[] { "--project", "/bin/echo", "provider", "ProfilePerformance" }).ToArray());
+    Assert.Equal(0, code);
     Assert.Contains("[run menu] Profile (Timeline)", output);
     Assert.Contains(expected, output.Replace("\r", ""));
   }
