@@ -85,8 +85,7 @@ namespace JetBrains.Application.UI.ActionSystem.ActionsRevised.Menu
   [AttributeUsage(AttributeTargets.Class)]
   public class ActionGroupAttribute : Attribute
   {
-    public ActionGroupAttribute(ActionGroupInsertStyles styles) { Styles = styles; }
-    public ActionGroupInsertStyles Styles { get; }
+    public ActionGroupAttribute(ActionGroupInsertStyles styles) { }
     public int Id { get; set; }
     public string Text { get; set; }
   }

@@ -122,13 +122,12 @@ namespace JetBrains.Application.UI.ToolWindowManagement
 
   public class ToolWindowInstance { }
 
-  /// <summary>One pane: shown or not, and the factory of its content.</summary>
+  /// <summary>One pane: shown or not; its content is not rendered here.</summary>
   public class ToolWindowClass
   {
     public ToolWindowClass(ToolWindowDescriptor descriptor) { Descriptor = descriptor; }
     public ToolWindowDescriptor Descriptor { get; }
     public IProperty<bool> Visible { get; } = new Property<bool>();
-    public Func<Lifetime, ToolWindowInstance, object> ContentFactory { get; private set; }
 
     public void Show(bool activate = true)
     {
@@ -136,11 +135,7 @@ namespace JetBrains.Application.UI.ToolWindowManagement
       Console.WriteLine("[pane shown] " + Descriptor.Text);
     }
 
-    public void RegisterInstance<T>(Lifetime lifetime, string title, IconId icon, Func<Lifetime, ToolWindowInstance, T> factory)
-    {
-      ContentFactory = (lt, instance) => factory(lt, instance);
-      lifetime.OnTermination(() => ContentFactory = null);
-    }
+    public void RegisterInstance<T>(Lifetime lifetime, string title, IconId icon, Func<Lifetime, ToolWindowInstance, T> factory) { }
   }
 
   /// <summary>The panes, one class per descriptor, made on first use.</summary>
@@ -206,9 +201,7 @@ namespace JetBrains.Platform.Shell.Icons
 {
   public class IconAndTooltipAutomation
   {
-    public IconAndTooltipAutomation(IconId icon, string tooltip) { Icon = icon; Tooltip = tooltip; }
-    public IconId Icon { get; }
-    public string Tooltip { get; }
+    public IconAndTooltipAutomation(IconId icon, string tooltip) { }
   }
 }
 
@@ -221,17 +214,13 @@ namespace JetBrains.Application.UI.Controls.JetPopupMenu
 {
   public class SimpleMenuItem
   {
-    public SimpleMenuItem(string text, IconId icon, Action handler) { Text = text; Icon = icon; Handler = handler; }
-    public string Text { get; }
-    public IconId Icon { get; }
-    public Action Handler { get; }
+    public SimpleMenuItem(string text, IconId icon, Action handler) { }
     public JetBrains.Application.UI.Controls.MenuItemStyle Style { get; set; } = JetBrains.Application.UI.Controls.MenuItemStyle.Enabled;
   }
 
   public class PopupMenu
   {
-    public IList<SimpleMenuItem> Items { get; private set; } = new List<SimpleMenuItem>();
-    public void SetItems(params SimpleMenuItem[] items) => Items = items;
+    public void SetItems(params SimpleMenuItem[] items) { }
   }
 }
 

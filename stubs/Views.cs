@@ -197,18 +197,11 @@ namespace JetBrains.DotTrace.ViewModel.Actions
 
 namespace JetBrains.UI.DataContext
 {
-  /// <summary>A view model with the actions of a menu group bound to its view.</summary>
-  public class ActionsForMenuGroup
-  {
-    public ActionsForMenuGroup(object content, Type group) { Content = content; Group = group; }
-    public object Content { get; }
-    public Type Group { get; }
-  }
-
   public static class MenuGroupActionsEx
   {
+    /// <summary>The view that binds the group's actions does not run here: the content as it is.</summary>
     public static object AddActionsForMenuGroup<TGroup>(this object content,
-      JetBrains.Common.ViewModels.Wrappers.IViewModelWrapperFactory factory) => new ActionsForMenuGroup(content, typeof(TGroup));
+      JetBrains.Common.ViewModels.Wrappers.IViewModelWrapperFactory factory) => content;
   }
 }
 
@@ -278,11 +271,7 @@ namespace JetBrains.dotTraceInstant.ViewModel.Interface.ToolWindows
   public interface IVSThreadsToolWindowVM { }
 
   [SnapshotComponent]
-  public class ThreadsToolWindowVM : IVSThreadsToolWindowVM
-  {
-    public ThreadsToolWindowVM(SnapshotOrigin origin) { Origin = origin; }
-    public SnapshotOrigin Origin { get; }
-  }
+  public class ThreadsToolWindowVM : IVSThreadsToolWindowVM { }
 }
 
 namespace JetBrains.DotTrace.ViewModel.EventCollector
@@ -290,29 +279,18 @@ namespace JetBrains.DotTrace.ViewModel.EventCollector
   public interface IEventTableVM { }
 
   [SnapshotComponent]
-  public class EventTableVM : IEventTableVM
-  {
-    public EventTableVM(SnapshotOrigin origin) { Origin = origin; }
-    public SnapshotOrigin Origin { get; }
-  }
+  public class EventTableVM : IEventTableVM { }
 }
 
 namespace JetBrains.Timeline.ViewModel.SnapshotComponents.Local.UIInteractive.Table
 {
-  public class TableVM
-  {
-    public TableVM(SnapshotOrigin origin, ExpanderKey key) { Origin = origin; Key = key; }
-    public SnapshotOrigin Origin { get; }
-    public ExpanderKey Key { get; }
-  }
+  public class TableVM { }
 
   /// <summary>The snapshot's tables, one per expander key.</summary>
   [SnapshotComponent]
   public class TablesBuilder
   {
-    private readonly SnapshotOrigin myOrigin;
-    public TablesBuilder(SnapshotOrigin origin) { myOrigin = origin; }
-    public TableVM GetTable(ExpanderKey key) => new TableVM(myOrigin, key);
+    public TableVM GetTable(ExpanderKey key) => new TableVM();
   }
 }
 
@@ -371,13 +349,12 @@ namespace JetBrains.DotTrace.Features.SourceView
     void Navigate(FunctionUIDm function);
   }
 
-  /// <summary>The function selected in the snapshot's views, and the one its source view shows.</summary>
+  /// <summary>The function selected in the snapshot's views; the source view that would show it is not rendered here.</summary>
   [SnapshotComponent]
   public class SourceView : ISourceViewFuidProvider, ISourceViewUpdater
   {
     public IDataProvider<FunctionUIDm> Fuid { get; } = new DataController<FunctionUIDm>();
-    public FunctionUIDm Shown { get; private set; }
-    public void Navigate(FunctionUIDm function) => Shown = function;
+    public void Navigate(FunctionUIDm function) { }
   }
 }
 
