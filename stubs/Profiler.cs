@@ -98,11 +98,15 @@ namespace JetBrains.Profiler.Configuration
     ProfileConfiguration IfNecessary(ProfileConfiguration configuration);
   }
 
-  /// <summary>Nothing needs elevation here: the configuration goes through as it is.</summary>
+  /// <summary>Nothing needs elevation here: it says it checked, and the configuration goes through as it is.</summary>
   [ShellComponent]
   public class PerformElevation : IPerformElevation
   {
-    public ProfileConfiguration IfNecessary(ProfileConfiguration configuration) => configuration;
+    public ProfileConfiguration IfNecessary(ProfileConfiguration configuration)
+    {
+      Console.WriteLine("[elevation] not needed");
+      return configuration;
+    }
   }
 }
 

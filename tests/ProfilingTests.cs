@@ -14,7 +14,7 @@ public class ProfilingTests
     var (_, output) = Start.Run("/bin/echo\nhello\n/tmp\nsampling\n", "action", "DotTraceProfileApplication");
     Assert.Contains("[dialog] Profile Application", output);
     Assert.Contains("[ask] Program []:", output);
-    Assert.Contains("[profiler] Sampling profiling of: /bin/echo hello (in /tmp)", output);
+    Assert.Contains("[elevation] not needed\n[profiler] Sampling profiling of: /bin/echo hello (in /tmp)", output.Replace("\r", ""));
   }
 
   [Fact]

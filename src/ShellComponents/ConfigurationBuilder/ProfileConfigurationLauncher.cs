@@ -48,8 +48,7 @@ namespace JetBrains.dotTrace.VS.Product.ShellComponents.ConfigurationBuilder
       // A null base configuration makes the manager build the profile configuration from the
       // source and run configuration alone.
       var profileConfiguration = this.myConfigurationManager.BuildProfileConfiguration(source, (ProfileConfiguration) null, runConfiguration);
-      // Elevation is applied only on this path; the dialog path passes its result to the launcher
-      // unchanged.
+      // Elevation is applied before the launch, here and on the dialog path.
       SessionLauncherHelpers.StartSessionAndCatch(this.myLauncher, this.myPerformElevation.IfNecessary(profileConfiguration));
     }
 
@@ -61,7 +60,7 @@ namespace JetBrains.dotTrace.VS.Product.ShellComponents.ConfigurationBuilder
       var profileConfiguration = this.myConfigurationManager.EditProfileConfiguration(source, runConfiguration, title);
       // A null result means the user closed the dialog without confirming, so nothing is started.
       if (profileConfiguration != null)
-        SessionLauncherHelpers.StartSessionAndCatch(this.myLauncher, profileConfiguration);
+        SessionLauncherHelpers.StartSessionAndCatch(this.myLauncher, this.myPerformElevation.IfNecessary(profileConfiguration));
     }
 
     public bool CanStart()
